@@ -1,0 +1,21 @@
+namespace TMPro
+{
+    [System.Serializable]
+    public class TMP_DigitValidator : TMP_InputValidator
+    {
+        /// <summary>
+        /// Only ASCII digits are accepted, and each one moves the caret forward by one. Any other
+        /// character returns 0.
+        /// </summary>
+        override public char Validate(ref string text, ref int pos, char ch)
+        {
+            if (ch >= '0' && ch <= '9')
+            {
+                pos += 1;
+                return ch;
+            }
+
+            return (char)0;
+        }
+    }
+}
