@@ -90,7 +90,7 @@ public class RitualBook : MonoSingleton<RitualBook>
                 var tempPos = spawnPoint.position + rowCount * iconOffset * Vector3.down;
                 var ritualBookRow = Instantiate(ritualBookRawPrefab, tempPos, Quaternion.identity, transform);
                 var raw = ritualBookRow.GetComponent<RitualBookRaw>();
-                if (LanguageState.language == Language.RU)
+                if (LanguageState.language == Language.Russian)
                 {
                     raw.text.text = ritual.labelRus;
                     // The open state is looked up by the label in the current language, so each
@@ -120,7 +120,7 @@ public class RitualBook : MonoSingleton<RitualBook>
                         if (PrefabsManager.instance.itemUIPrefabs[j].GetComponent<Item>().itemData.label == ritual.requiredItems[itemIndex].label)
                         {
                             var labelCopy = ritual.labelEng;
-                            if (LanguageState.language == Language.RU)
+                            if (LanguageState.language == Language.Russian)
                             {
                                 labelCopy = ritual.labelRus;
                             }

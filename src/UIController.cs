@@ -176,7 +176,7 @@ public class UIController : MonoSingleton<UIController>
         {
             questPanel.SetActive(true);
             questText.text = QuestSystem.instance.GetQuestText();
-            if (LanguageState.language == Language.RU)
+            if (LanguageState.language == Language.Russian)
             {
                 // The reject cost is shown after a minus sign.
                 questRejectButton.GetComponentInChildren<TextMeshProUGUI>().text = "Отказаться -" + QuestSystem.instance.GetRejectMoney();
@@ -208,7 +208,7 @@ public class UIController : MonoSingleton<UIController>
 
 
         // Static texts are rewritten every frame, so a language switch shows up on the next frame.
-        if(LanguageState.language == Language.RU)
+        if(LanguageState.language == Language.Russian)
         {
             dailyTaskDescText.text = "Сегодня Сатана просит вас заработать";
             satanaSay0DescText.text = "С вашего счета снято";

@@ -1,0 +1,8 @@
+/// <summary>
+/// The language of every text; LanguageState holds the current one.
+/// </summary>
+public enum Language
+{
+    English,
+    Russian
+}
