@@ -70,14 +70,14 @@ public class QuestSystem : MonoSingleton<QuestSystem>
     }
 
     /// <summary>
-    /// Fills the first free slot with the next quest of the day; if both slots are taken, nothing
-    /// happens.
+    /// Fills the first free slot whose last visitor has gone with the next quest of the day; if both
+    /// slots are taken, nothing happens.
     /// </summary>
     public void SpawnQuest()
     {
         for (int i = 0; i < QuestSystem.instance.questsManPosition.Length; i++)
         {
-            if (usedDayQuestIndices[i] < 0)
+            if (usedDayQuestIndices[i] < 0 && questsMan[i] == null)
             {
                 usedDayQuestIndices[i] = taskIndexInDay;
                 taskIndexInDay++;
@@ -210,12 +210,13 @@ public class QuestSystem : MonoSingleton<QuestSystem>
         if (selectedQuestIndex >= 0)
         {
             Inventory.instance.money -= GetRejectMoney();
+            // The visitor is sent out first, because Defeat pauses and so clears the selection.
+            EndQuest(selectedQuestIndex);
+            isPaid = -1;
             if (Inventory.instance.money < 0)
             {
                 GameLogic.instance.Defeat();
             }
-            EndQuest(selectedQuestIndex);
-            isPaid = -1;
         }
     }
 
@@ -416,6 +417,13 @@ public class QuestSystem : MonoSingleton<QuestSystem>
     private void Update()
     {
         goOutPanel = false;
+        // While the game is in play and not paused, the day's next quest comes as a visitor.
+        if (GameLogic.instance.state == GameState.Game && !GameLogic.instance.isPause
+            && taskIndexInDay < questsByDay[DaySystem.instance.day].Count)
+        {
+            SpawnQuest();
+        }
+
         if (selectedQuestIndex >= 0)
         {
             // The quest bubble follows the selected visitor, converted to screen space.
