@@ -63,11 +63,15 @@ namespace UnityEngine
         {
             Time.deltaTime = step;
             Time.time += step;
-            var behaviours = ActiveObjects().SelectMany(o => o.components).OfType<Behaviour>().ToList();
-            foreach (var behaviour in behaviours.Where(b => !b.started && Live(b)))
+            List<Behaviour> behaviours;
+            // Behaviours made by a Start get their own Start in the same frame.
+            while ((behaviours = Behaviours()).Any(b => !b.started))
             {
-                behaviour.started = true;
-                Send(behaviour, "Start");
+                foreach (var behaviour in behaviours.Where(b => !b.started))
+                {
+                    behaviour.started = true;
+                    Send(behaviour, "Start");
+                }
             }
             foreach (var behaviour in behaviours.Where(Live))
                 Send(behaviour, "Update");
@@ -128,6 +132,11 @@ namespace UnityEngine
         {
             return level.ToArray().Where(t => t.gameObject.activeInHierarchy)
                 .SelectMany(t => Under(t.children).Prepend(t.gameObject));
+        }
+
+        static List<Behaviour> Behaviours()
+        {
+            return ActiveObjects().SelectMany(o => o.components).OfType<Behaviour>().Where(Live).ToList();
         }
 
         static bool Live(Behaviour behaviour)
