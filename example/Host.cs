@@ -94,10 +94,10 @@ public static class Host
             return;
         }
         Input.mousePosition = ScreenPoint(target);
-        if (target.GetComponent<Button>() != null)
-            target.GetComponent<Button>().onClick.Invoke();
-        else if (target.GetComponent<IPointerDownHandler>() != null)
-            target.GetComponent<IPointerDownHandler>().OnPointerDown(new PointerEventData());
+        if (target.GetComponent<Button>() is Button button)
+            button.onClick.Invoke();
+        else if (target.GetComponent<IPointerDownHandler>() is IPointerDownHandler handler)
+            handler.OnPointerDown(new PointerEventData());
         else
             target.SendMessage("OnMouseDown");
     }
