@@ -77,9 +77,7 @@ namespace UnityEngine
                 Send(behaviour, "Update");
             foreach (var routine in routines.ToArray())
             {
-                if (!Live(routine.owner))
-                    routines.Remove(routine);
-                else if (Time.time > routine.resumeAt && !Advance(routine))
+                if (!Live(routine.owner) || Time.time > routine.resumeAt && !Advance(routine))
                     routines.Remove(routine);
             }
             foreach (var obj in toDestroy.ToArray())

@@ -14,7 +14,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Return = 13,
         Escape = 27,
         Space = 32
@@ -137,12 +136,10 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public Vector2 offset;
-
         public bool OverlapPoint(Vector2 point)
         {
             var centre = transform.position;
-            return Contains(new Vector2(point.x - centre.x - offset.x, point.y - centre.y - offset.y));
+            return Contains(new Vector2(point.x - centre.x, point.y - centre.y));
         }
 
         internal virtual bool Contains(Vector2 point)
