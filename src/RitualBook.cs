@@ -37,7 +37,6 @@ public class RitualBook : MonoSingleton<RitualBook>
         // Offsets and limits are in canvas units and are rescaled to world units once here.
         float scale = GetComponentInParent<Canvas>().transform.localScale.x;
         iconOffset = scale * iconOffset;
-        scrollSpeed = scale * scrollSpeed;
         minPosY = scale * minPosY;
         maxPosY = scale * maxPosY;
 

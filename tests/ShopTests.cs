@@ -62,7 +62,7 @@ public class ShopTests
         Assert.Contains("candle(Clone) (468, 353) candle", book);
         Assert.Contains("itemUIBackground(Clone) (530, 353)", book);
         Assert.DoesNotContain("feather(Clone)", book);
-        Play.Run("scroll -0.1");
+        Play.Run("scroll -0.05");
         Assert.Equal(582.5f, RitualBook.instance.transform.position.y);
         Play.Run("scroll -1");
         Assert.Equal(850f, RitualBook.instance.transform.position.y);

@@ -4,15 +4,17 @@ using Xunit;
 public class ValidatorTests
 {
     [Fact]
-    public void DigitValidatorTakesDigitsAndMovesCaret()
+    public void DigitValidatorAddsDigitsAndMovesCaret()
     {
         var validator = new TMP_DigitValidator();
         var text = "";
         var caret = 0;
         Assert.Equal('7', validator.Validate(ref text, ref caret, '7'));
         Assert.Equal(1, caret);
+        Assert.Equal("7", text);
         Assert.Equal((char)0, validator.Validate(ref text, ref caret, 'a'));
         Assert.Equal(1, caret);
+        Assert.Equal("7", text);
     }
 
     [Fact]
