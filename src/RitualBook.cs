@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,7 +19,7 @@ public class RitualBook : MonoSingleton<RitualBook>
     /// </summary>
     float currentPosParam;
 
-    System.Collections.Generic.List<GameObject> rows = new System.Collections.Generic.List<GameObject>();
+    List<GameObject> rows = new List<GameObject>();
 
     private void Awake()
     {
@@ -29,7 +30,7 @@ public class RitualBook : MonoSingleton<RitualBook>
     {
         // Storing the clamped value stops wheel input from piling up past either end.
         currentPosParam = Mathf.Clamp(value, 0, 1);
-        transform.position = new Vector3(transform.position.x, Mathf.Lerp(this.minPosY, this.maxPosY, currentPosParam), transform.position.z);
+        transform.position = new Vector3(transform.position.x, Mathf.Lerp(minPosY, maxPosY, currentPosParam), transform.position.z);
     }
 
     private void Start()
