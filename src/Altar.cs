@@ -31,18 +31,18 @@ public class Altar : MonoSingleton<Altar>
     /// </summary>
     IEnumerator FireAltar()
     {
-        // This is a counter, not a flag, so overlapping drops don't cut each other's firing short.
-        isFiring++;
+        // Counting, not a flag, means overlapping drops don't cut each other's firing short.
+        firingCount++;
         altarRenderer.sprite = altarStages[2];
         yield return new WaitForSeconds(fireTime);
 
-        if (isFiring == 1 && items.Count > 0)
+        if (firingCount == 1 && items.Count > 0)
             altarRenderer.sprite = altarStages[1];
 
-        isFiring--;
+        firingCount--;
     }
 
-    int isFiring;
+    int firingCount;
 
     private void Awake()
     {
@@ -132,21 +132,21 @@ public class Altar : MonoSingleton<Altar>
     /// </summary>
     Dictionary<string, int> GetItemsDict()
     {
-        Dictionary<string, int> temp = new Dictionary<string, int>();
+        Dictionary<string, int> altarItems = new Dictionary<string, int>();
 
         foreach (var item in items)
         {
             string label = item.GetComponent<Item>().itemData.label;
 
-            if (temp.ContainsKey(label))
+            if (altarItems.ContainsKey(label))
             {
-                temp[label]++;
+                altarItems[label]++;
             }
             else
             {
-                temp.Add(label, 1);
+                altarItems.Add(label, 1);
             }
         }
-        return temp;
+        return altarItems;
     }
 }
