@@ -153,7 +153,7 @@ public class QuestSystem : MonoSingleton<QuestSystem>
     {
         // Holds the label of the last matching ritual in the current language, or stays empty if
         // none matches.
-        string isRitualDone = "";
+        string doneRitualLabel = "";
         
         for (int i = 0; i < rituals.Length; i++)
         {
@@ -163,12 +163,12 @@ public class QuestSystem : MonoSingleton<QuestSystem>
             {
                 if (LanguageState.language == Language.Russian)
                 {
-                    isRitualDone = rituals[i].labelRus;
+                    doneRitualLabel = rituals[i].labelRus;
                     opennedRituals[rituals[i].labelRus] = true;
                 }
                 else
                 {
-                    isRitualDone = rituals[i].labelEng;
+                    doneRitualLabel = rituals[i].labelEng;
                     opennedRituals[rituals[i].labelEng] = true;
                 }
             }
@@ -183,13 +183,13 @@ public class QuestSystem : MonoSingleton<QuestSystem>
             {
                 // Quest labels must equal ritual labels in the same language for a match to
                 // happen.
-                var ritual = questsByDay[DaySystem.instance.day][index].labelEng;
+                var questLabel = questsByDay[DaySystem.instance.day][index].labelEng;
 
                 if (LanguageState.language == Language.Russian)
                 {
-                    ritual = questsByDay[DaySystem.instance.day][index].labelRus;
+                    questLabel = questsByDay[DaySystem.instance.day][index].labelRus;
                 }
-                if (index >= 0 && isRitualDone == ritual)
+                if (index >= 0 && doneRitualLabel == questLabel)
                 {
                     var money = questsByDay[DaySystem.instance.day][index].doneMoney;
                     Instantiate(coinsSound);
