@@ -119,14 +119,14 @@ public class RitualBook : MonoSingleton<RitualBook>
                     {
                         if (PrefabsManager.instance.itemUIPrefabs[j].GetComponent<Item>().itemData.label == ritual.requiredItems[itemIndex].label)
                         {
-                            var labelCopy = ritual.labelEng;
+                            var ritualLabel = ritual.labelEng;
                             if (LanguageState.language == Language.Russian)
                             {
-                                labelCopy = ritual.labelRus;
+                                ritualLabel = ritual.labelRus;
                             }
                             // The item icon is left out unless the item itself or the whole ritual
                             // is open. The empty background slot is still drawn.
-                            if (!Inventory.instance.opennedItems[PrefabsManager.instance.itemUIPrefabs[j].GetComponent<Item>().itemData.label] && !QuestSystem.instance.opennedRituals[labelCopy])
+                            if (!Inventory.instance.opennedItems[PrefabsManager.instance.itemUIPrefabs[j].GetComponent<Item>().itemData.label] && !QuestSystem.instance.opennedRituals[ritualLabel])
                                 break;
 
                             itemPrefab = PrefabsManager.instance.itemUIPrefabs[j];
