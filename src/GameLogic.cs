@@ -35,7 +35,7 @@ public class GameLogic : MonoSingleton<GameLogic>
 
         if (state == GameState.StartScreen)
         {
-            ShwoStartScreen();
+            ShowStartScreen();
         }
     }
 
@@ -108,7 +108,7 @@ public class GameLogic : MonoSingleton<GameLogic>
         Unpause();
     }
 
-    private void ShwoStartScreen()
+    private void ShowStartScreen()
     {
         state = GameState.StartScreen;
         startScreen.SetActive(true);
