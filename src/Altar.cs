@@ -31,7 +31,7 @@ public class Altar : MonoSingleton<Altar>
     /// </summary>
     IEnumerator FireAltar()
     {
-        // Counting, not a flag, means overlapping drops don't cut each other's firing short.
+        // A count rather than a flag, so overlapping drops don't cut each other's firing short.
         firingCount++;
         altarRenderer.sprite = altarStages[2];
         yield return new WaitForSeconds(fireTime);
